@@ -397,9 +397,8 @@ namespace TrackIt.Core.Configuration
 			// Setting filter configuration preferences
 			configuration.LoggingCategoriesFilterCollection = handler.CategoryFilterCollection;
 			configuration.LoggingAssembliesFilterCollection = handler.AssemblyFilterCollection;
-			// This assignment replaces the assembly filter set on the line above with the
-			// files-per-level collection, so only that collection remains.
-			configuration.LoggingAssembliesFilterCollection = handler.FilesPerLevelCollection;
+			// The levels that are logged to a file of their own.
+			configuration.LoggingFilesPerLevelCollection = handler.FilesPerLevelCollection;
 
 			// Configuring email notification
 			if (handler.IsEmailOnErrorEnabled)
