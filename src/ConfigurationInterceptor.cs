@@ -172,6 +172,11 @@ namespace TrackIt.Core.Configuration
         public override void OnInit(Object initData)
         {
             _credentials = (SecurityCredentials)initData;
+            if (SecureDelegator == null)
+            {
+                SecureDelegator = new ConfigurationSecureDelegator();
+            }
+            SecureDelegator.OnInit(initData);
         }
 
         public override void OnReinit(Object initData)
