@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Xml.Serialization;
 
 namespace TrackIt.Core.Configuration
 {
@@ -11,19 +12,32 @@ namespace TrackIt.Core.Configuration
     /// empty strings, not null.
     /// </summary>
     [Serializable]
+    [XmlInclude(typeof(AddInConfigurationLocator))]
+    [XmlInclude(typeof(DictionaryConfigurationLocator))]
+    [XmlInclude(typeof(GridConfigurationLocator))]
+    [XmlInclude(typeof(HostLogConfigurationLocator))]
+    [XmlInclude(typeof(PreviewPaneConfigurationLocator))]
+    [XmlInclude(typeof(RampConfigurationLocator))]
+    [XmlInclude(typeof(RemoteControlConfigurationLocator))]
+    [XmlInclude(typeof(ReportsConfigurationLocator))]
+    [XmlInclude(typeof(ServerFileLocator))]
+    [XmlInclude(typeof(SystemConfigurationLocator))]
+    [XmlInclude(typeof(SystemHealthConfigurationLocator))]
+    [XmlInclude(typeof(TechnicianPreferencesLocator))]
+    [XmlInclude(typeof(UserPreferencesLocator))]
     public abstract class ConfigurationLocator
     {
         #region Public Properties
 
         /// <summary>
-        /// Gets the key. The type of the key is string.
+        /// Gets or sets the key. The type of the key is string.
         /// </summary>
-        public string Key { get { return _key; } }
+        public string Key { get { return _key; } set { _key = value; } }
 
         /// <summary>
-        /// Gets the App Config Key of the locator.
+        /// Gets or sets the App Config Key of the locator.
         /// </summary>
-        public string AppConfigKey { get { return _appConfigKey; } }
+        public string AppConfigKey { get { return _appConfigKey; } set { _appConfigKey = value; } }
 
         #endregion
 

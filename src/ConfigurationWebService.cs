@@ -20,6 +20,12 @@ namespace TrackIt.Core.Configuration
 
         private WebServicePayload GetPayload(Object o)
         {
+            // BinaryFormatter can't serialize null: a null result, such as an unchanged section on verify, has no payload.
+            if (o == null)
+            {
+                return null;
+            }
+
             WebServicePayload payload = new WebServicePayload();
             BinaryFormatter formatter = new BinaryFormatter();
             MemoryStream stream = new MemoryStream();

@@ -33,6 +33,7 @@ namespace TrackIt.Core.Configuration
 		/// 10.0.5.6   10/8/2007    Initial version.
 		/// </history>
 		private string _name;
+		[System.Xml.Serialization.XmlIgnore]
 		public String Name
 		{
 			get

@@ -31,6 +31,7 @@ namespace TrackIt.Core.Configuration
 		/// </history>
 		private string _viewKey;
 		private string _viewDefinition;
+		[System.Xml.Serialization.XmlIgnore]
 		public String ViewKey
 		{
 			get
@@ -42,6 +43,7 @@ namespace TrackIt.Core.Configuration
 				this._viewKey = value;
 			}
 		}
+		[System.Xml.Serialization.XmlIgnore]
 		public String ViewDefinition
 		{
 			get

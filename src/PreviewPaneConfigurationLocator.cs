@@ -43,6 +43,14 @@ namespace TrackIt.Core.Configuration
 
 
 		/// <summary>
+		/// Constructor added only for serialization purposes. (see reference on "Object Cloning)
+		/// </summary>
+		protected PreviewPaneConfigurationLocator()
+		{
+
+		}
+
+		/// <summary>
 		/// Constructor
 		/// </summary>
 		/// <history>

@@ -25,6 +25,7 @@ namespace TrackIt.Core.Configuration
 
 		private const string LocatorAppConfigKey = "RampConfig";
 
+		[System.Xml.Serialization.XmlIgnore]
 		public string ComponentNamespace
 		{
 			get
@@ -37,6 +38,7 @@ namespace TrackIt.Core.Configuration
 			}
 		}
 
+		[System.Xml.Serialization.XmlIgnore]
 		public string RemoteServiceName
 		{
 			get
@@ -49,6 +51,7 @@ namespace TrackIt.Core.Configuration
 			}
 		}
 
+		[System.Xml.Serialization.XmlIgnore]
 		public string RemoteServiceHost
 		{
 			get

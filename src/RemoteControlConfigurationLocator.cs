@@ -20,6 +20,14 @@ namespace TrackIt.Core.Configuration
 		public const string LocatorAppConfigKey = "RemoteControlConfig";
 
 		/// <summary>
+		/// Constructor added only for serialization purposes. (see reference on "Object Cloning)
+		/// </summary>
+		protected RemoteControlConfigurationLocator()
+		{
+
+		}
+
+		/// <summary>
 		/// Constructor
 		/// </summary>
 		/// <history>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="TrackIt.Core.Configuration.ConfigurationWebService, TrackIt.Core.Configuration" %>
