@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts a throwaway PostgreSQL cluster in FOLDER, on 127.0.0.1 port PGPORT (55432 by default),
 # and loads schema.sql into its database "product".
-# Usage: db/start.sh FOLDER    Stop: pg_ctl -D FOLDER/data stop (as the postgres user when root)
+# Usage: db/start.sh FOLDER    Stop it with db/stop.sh FOLDER.
 set -euo pipefail
 folder=$1
 port=${PGPORT:-55432}

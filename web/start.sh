@@ -8,12 +8,11 @@ cd "$(dirname "$0")/.."
 web=$(pwd)/web
 work=$(mktemp -d)
 chmod 755 "$work"
-pgbin=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -n 1)
 stop() {
     trap - EXIT INT TERM
     kill $(jobs -p) 2>/dev/null || true
     wait || true
-    if [ -d "$work/db/data" ]; then runuser -u postgres -- "$pgbin/pg_ctl" -D "$work/db/data" -m fast stop >/dev/null; fi
+    bash db/stop.sh "$work/db"
     rm -rf "$work"
 }
 trap stop EXIT INT TERM
