@@ -194,24 +194,7 @@ namespace TrackIt.Core.Configuration
         {
             lock (StoreLock)
             {
-                Byte[] content = GetFileContent(locator);
-                if (content == null)
-                {
-                    return null;
-                }
-
-                ConfigurationSection rootSection = (contentType == ConfigurationContentType.Data)
-                    ? new ConfigurationSection(locator.Key, ConfigurationConstants.RootSectionPath, null)
-                    : ReadRootSection(content);
-                if (contentType != ConfigurationContentType.Model)
-                {
-                    rootSection.ConfigurationData = new ConfigurationData(rootSection);
-                    rootSection.ConfigurationData.Content = content;
-                }
-                rootSection.Locator = locator;
-                // Set last, since the changes above mark the section as unsaved.
-                rootSection.CrcValue = HandOutChecksum(locator, content);
-                return rootSection;
+                return GetRootSection(locator, contentType, GetFileContent(locator));
             }
         }
 
@@ -229,7 +212,7 @@ namespace TrackIt.Core.Configuration
                 {
                     return null;
                 }
-                return GetRootSection(locator, contentType);
+                return GetRootSection(locator, contentType, content);
             }
         }
 
@@ -299,8 +282,9 @@ namespace TrackIt.Core.Configuration
         {
             lock (StoreLock)
             {
-                File.Delete(GetFilePath(locator));
-                HandedOutChecksums.Remove(GetFilePath(locator));
+                String filePath = GetFilePath(locator);
+                File.Delete(filePath);
+                HandedOutChecksums.Remove(filePath);
             }
         }
 
@@ -436,6 +420,31 @@ namespace TrackIt.Core.Configuration
             Int32 checksum = unchecked((Int32)Crc32.HashToUInt32(content));
             HandedOutChecksums[GetFilePath(locator)] = checksum;
             return checksum;
+        }
+
+        /// <summary>
+        /// The root section of the stored bytes, read as the content type asks; null when nothing
+        /// is stored.
+        /// </summary>
+        private static ConfigurationSection GetRootSection(ConfigurationLocator locator, ConfigurationContentType contentType, Byte[] content)
+        {
+            if (content == null)
+            {
+                return null;
+            }
+
+            ConfigurationSection rootSection = (contentType == ConfigurationContentType.Data)
+                ? new ConfigurationSection(locator.Key, ConfigurationConstants.RootSectionPath, null)
+                : ReadRootSection(content);
+            if (contentType != ConfigurationContentType.Model)
+            {
+                rootSection.ConfigurationData = new ConfigurationData(rootSection);
+                rootSection.ConfigurationData.Content = content;
+            }
+            rootSection.Locator = locator;
+            // Set last, since the changes above mark the section as unsaved.
+            rootSection.CrcValue = HandOutChecksum(locator, content);
+            return rootSection;
         }
 
         private static ConfigurationSection ReadRootSection(Byte[] content)
