@@ -228,12 +228,16 @@ namespace TrackIt.Core.Configuration
         }
 
         /// <summary>
-        /// Stores the root of the section's tree, and returns the CRC it now carries.
+        /// Stores the root of the section's tree, and returns the CRC it now carries. A root with
+        /// no parameters and no subsections whose ConfigurationData holds content, as a Data read
+        /// returns it or a request carries it, is stored as that content.
         /// </summary>
         public Int32 SetSection(ConfigurationLocator locator, ConfigurationSection section)
         {
             ConfigurationSection rootSection = ConfigurationSection.GetRootSection(section);
-            Byte[] content = WriteRootSection(rootSection);
+            Byte[] content = (rootSection.HasParameters || rootSection.HasSubsections || rootSection.ConfigurationData.Length == 0)
+                ? WriteRootSection(rootSection)
+                : rootSection.ConfigurationData.Content;
             lock (StoreLock)
             {
                 String filePath = GetFilePath(locator);

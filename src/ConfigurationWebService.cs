@@ -211,7 +211,7 @@ namespace TrackIt.Core.Configuration
         }
 
         [WebMethod(MessageName = "SetSectionsConfigurationLocatorlocatorIListsections")]
-        public void SetSections(ConfigurationLocator locator, System.Collections.IList sections)
+        public void SetSections(ConfigurationLocator locator, System.Collections.ArrayList sections)
         {
             try
             {

@@ -138,6 +138,22 @@ namespace TrackIt.Core.Configuration.Tests
         }
 
         [Fact]
+        public void ADataRootIsStoredAsItsContent()
+        {
+            ConfigurationLocator source = ConfigurationLocatorFactory.GetSystemConfigurationLocator("Tests.DataSource");
+            ConfigurationLocator copy = ConfigurationLocatorFactory.GetSystemConfigurationLocator("Tests.DataCopy");
+            using (Configuration service = ConfigurationFactory.GetInstance())
+            {
+                int sourceCrc = service.SetSection(source, NewRoot("data"));
+
+                Assert.Equal(sourceCrc, service.SetSection(copy, service.GetRootSection(source, ConfigurationContentType.Data)));
+                Assert.Equal(service.GetFileContent(source), service.GetFileContent(copy));
+                Assert.Equal("data", service.GetRootSection(copy).Name);
+                Assert.Equal("value", service.GetSection(copy, "child/grand").GetStringParameterValue("leaf"));
+            }
+        }
+
+        [Fact]
         public void DeletesSections()
         {
             ConfigurationLocator locator = ConfigurationLocatorFactory.GetSystemConfigurationLocator("Tests.Delete");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Serialization;
@@ -33,6 +34,27 @@ namespace TrackIt.Core.Configuration.Tests
                 int crc = (int)Decode(webService.SetSection(locator, section));
                 Assert.Equal(crc, service.GetRootSection(locator).CrcValue);
                 Assert.Null(webService.VerifyRootSectionCRCValue(locator, crc));
+            }
+        }
+
+        [Fact]
+        public void SetSectionsStoresTheContentThatARequestCarries()
+        {
+            ConfigurationWebService webService = new ConfigurationWebService();
+            ConfigurationLocator locator = ConfigurationLocatorFactory.GetSystemConfigurationLocator("Tests.WebSections");
+            using (Configuration service = ConfigurationFactory.GetInstance())
+            {
+                byte[] content = service.GetFileContent(CoreLocator);
+                string xml = "<sections xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><anyType xsi:type=\"ConfigurationSection\">"
+                    + "<Name>Tests.WebSections</Name><IsRoot>true</IsRoot><ConfigurationData><Content>" + Convert.ToBase64String(content)
+                    + "</Content></ConfigurationData></anyType></sections>";
+                Type sectionsType = typeof(ConfigurationWebService).GetMethod("SetSections").GetParameters()[1].ParameterType;
+                XmlSerializer serializer = new XmlSerializer(sectionsType, null, new[] { typeof(ConfigurationSection) }, new XmlRootAttribute("sections"), null);
+
+                webService.SetSections(locator, (ArrayList)serializer.Deserialize(new StringReader(xml)));
+
+                Assert.Equal(content, service.GetFileContent(locator));
+                Assert.Equal("9000", service.GetRootSection(locator).GetAttributeValue("deploymentSpec", "remotingPort"));
             }
         }
 
