@@ -114,12 +114,12 @@ namespace TrackIt.Core.Configuration
                                     // path stays null, so the next access tries again.
                                     throw new ConfigurationException(ErrorCode.InvalidConfigurationValue, "ClientDataCacheDirectory=null");
                                 }
-                                // Assigned before the version check because
-                                // VerifyClientDataCacheVersion and CreateEmptyClientDataCache read
-                                // the static field, not a parameter.
-                                _clientDataCacheRootPath = cacheDirectory.FullName;
+                                // Assigned only once the version check is through, so the unlocked
+                                // check above never sees a folder that is being reset, and a failed
+                                // check leaves the path null for the next access to try again.
+                                VerifyClientDataCacheVersion(cacheDirectory.FullName);
                                 
-                                VerifyClientDataCacheVersion();
+                                _clientDataCacheRootPath = cacheDirectory.FullName;
                             }
                         }
                     }
@@ -138,18 +138,18 @@ namespace TrackIt.Core.Configuration
         /// If the cache is null or invalid, an empty cache is created.
         /// Currently, the verification check is only verifying the product version.
         /// </remarks>
-        private static void VerifyClientDataCacheVersion()
+        private static void VerifyClientDataCacheVersion(string clientDataCacheRootPath)
         {
             try
             {
                 ProductVersion productVersion = ProductVersion.Instance;
 
-                string clientVersionFilePath = Path.Combine(_clientDataCacheRootPath,
+                string clientVersionFilePath = Path.Combine(clientDataCacheRootPath,
                     CacheVersionFileName);
 
                 // A missing folder or version file is handled like a version mismatch: the folder
                 // is recreated empty with the current version.
-                if (Directory.Exists(_clientDataCacheRootPath)
+                if (Directory.Exists(clientDataCacheRootPath)
                     && File.Exists(clientVersionFilePath))
                 {
                     string clientCacheVersion = File.ReadAllText(clientVersionFilePath);
@@ -158,36 +158,36 @@ namespace TrackIt.Core.Configuration
                     if (clientCacheVersion != productVersion.ToString())
                     {
                         ConfigurationLog.Warn(string.Format("Invalid client cache version {0} found, expected version: {1}. Resetting cache folder: {2}",
-                            clientCacheVersion, productVersion.ToString(), _clientDataCacheRootPath));
-                        CreateEmptyClientDataCache(productVersion, clientVersionFilePath);
+                            clientCacheVersion, productVersion.ToString(), clientDataCacheRootPath));
+                        CreateEmptyClientDataCache(productVersion, clientDataCacheRootPath, clientVersionFilePath);
                     }
                 }
                 else
                 {
                     // The cache directory or cache version file does not exist.  Create empty folder.
-                    CreateEmptyClientDataCache(productVersion, clientVersionFilePath);
+                    CreateEmptyClientDataCache(productVersion, clientDataCacheRootPath, clientVersionFilePath);
                 }
             }
             catch (System.Exception e)
             {
                 ConfigurationLog.Error(e, "Could not verify or set up the client cache version.");
-                // Any IO or version failure is logged and rethrown wrapped, leaving the root path
-                // already set, so later reads return it without checking again.
+                // Any IO or version failure is logged and rethrown wrapped; the root path is not
+                // set, so the next read checks again.
                 throw new ConfigurationException(e);
             }
         }
 
-        private static void CreateEmptyClientDataCache(ProductVersion productVersion, string clientVersionFilePath)
+        private static void CreateEmptyClientDataCache(ProductVersion productVersion, string clientDataCacheRootPath, string clientVersionFilePath)
         {
             // Delete the cache directory, if it exists.
-            if (Directory.Exists(_clientDataCacheRootPath))
+            if (Directory.Exists(clientDataCacheRootPath))
             {
                 // Recursive delete of the whole client data root, not only the configuration
                 // subfolder; every cached file under it is lost.
-                Directory.Delete(_clientDataCacheRootPath, true);
+                Directory.Delete(clientDataCacheRootPath, true);
             }
             // Create the cache directory so that we can put the version number file in it.
-            Directory.CreateDirectory(_clientDataCacheRootPath);
+            Directory.CreateDirectory(clientDataCacheRootPath);
             // Add the version number to the cache Version number file.
             File.WriteAllText(clientVersionFilePath, productVersion.ToString());
         }
@@ -205,11 +205,11 @@ namespace TrackIt.Core.Configuration
                 {
                     Directory.Delete(_clientDataCacheRootPath, true);
                 }
-                // Clearing the field forces the getter below to reload the path and rewrite the
+                // Clearing the fields forces the getters to reload the paths and rewrite the
                 // version file.
                 _clientDataCacheRootPath = null;
+                _configurationCachePath = null;
                 // Read only for its effect: it recreates the folder and version file.
-                // ConfigurationCachePath keeps its earlier value and is not recomputed.
                 string clientDataCacheRootPath = ClientDataCacheRootPath;
             }
         }

@@ -28,13 +28,23 @@ namespace TrackIt.Core.Configuration
         {
             get
             {
-                return GetInstance().IsRunning;
+                Configuration instance = GetInstance();
+                if (instance == null)
+                {
+                    throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.ConfigurationBoostrapError);
+                }
+                return instance.IsRunning;
             }
         }
 
         public static InstanceInformation GetInstanceInformation()
         {
-            return GetInstance().GetInstanceInformation();
+            Configuration instance = GetInstance();
+            if (instance == null)
+            {
+                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.ConfigurationBoostrapError);
+            }
+            return instance.GetInstanceInformation();
         }
 
         #region Local Instance

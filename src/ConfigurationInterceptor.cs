@@ -207,10 +207,11 @@ namespace TrackIt.Core.Configuration
                 SecureDelegator.OnRelease();
                 _logOnReleaseError = true;
             }
-            catch (Exception)
+            catch (Exception exception)
             {
                 if (_logOnReleaseError)
                 {
+                    ConfigurationLog.Error(exception, "Could not release the configuration service.");
                     _logOnReleaseError = false;
                 }
             }
@@ -226,10 +227,11 @@ namespace TrackIt.Core.Configuration
                     _logOnDisposeError = true;
                 }
             }
-            catch (Exception)
+            catch (Exception exception)
             {
                 if (_logOnDisposeError)
                 {
+                    ConfigurationLog.Error(exception, "Could not dispose the configuration service.");
                     _logOnDisposeError = false;
                 }
             }

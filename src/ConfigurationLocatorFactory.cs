@@ -316,8 +316,8 @@ namespace TrackIt.Core.Configuration
 
             // first check the cache
             string dictLocKeyType = "SpellCheck";
-            // System and user dictionaries share the "SpellCheck" kind and are keyed only by name,
-            // so a culture name equal to a user name returns whichever locator was cached first.
+            // User dictionaries are cached under a kind of their own, so a culture name equal to a
+            // user name still gets the system dictionary.
             string key = cultureName;
             locator = CheckLocatorCache(dictLocKeyType, key);
             if (locator != null)
@@ -348,7 +348,7 @@ namespace TrackIt.Core.Configuration
             ConfigurationLocator locator = null;
 
             // first check the cache
-            string userDictLocKeyType = "SpellCheck";
+            string userDictLocKeyType = DictionaryConfigurationLocator.UserLocatorAppConfigKey;
             string key = userName;
             locator = CheckLocatorCache(userDictLocKeyType, key);
             if (locator != null)

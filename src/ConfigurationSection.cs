@@ -418,13 +418,13 @@ namespace TrackIt.Core.Configuration
         /// <param name="value"></param>
         public void SetParameterValue(string parameterName, int value)
         {
-            // A parameter with this name but a different type gives null here, and AddParameter
-            // then throws on the duplicate key. The same applies to the other overloads.
+            // A parameter with this name but a different type gives null here, and SetParameter
+            // then replaces it. The same applies to the other overloads.
             IntegerConfigurationParameter parameter = GetParameter(parameterName) as IntegerConfigurationParameter;
             if (parameter == null)
             {
                 parameter = new IntegerConfigurationParameter(parameterName, value, this);
-                AddParameter(parameter);
+                SetParameter(parameter);
             }
             else
             {
@@ -443,7 +443,7 @@ namespace TrackIt.Core.Configuration
             if (parameter == null)
             {
                 parameter = new StringConfigurationParameter(parameterName, value, this);
-                AddParameter(parameter);
+                SetParameter(parameter);
             }
             else
             {
@@ -462,7 +462,7 @@ namespace TrackIt.Core.Configuration
             if (parameter == null)
             {
                 parameter = new FloatConfigurationParameter(parameterName, value, this);
-                AddParameter(parameter);
+                SetParameter(parameter);
             }
             else
             {
@@ -481,7 +481,7 @@ namespace TrackIt.Core.Configuration
             if (parameter == null)
             {
                 parameter = new DateTimeConfigurationParameter(parameterName, value, this);
-                AddParameter(parameter);
+                SetParameter(parameter);
             }
             else
             {
@@ -500,7 +500,7 @@ namespace TrackIt.Core.Configuration
             if (parameter == null)
             {
                 parameter = new DateConfigurationParameter(parameterName, value, this);
-                AddParameter(parameter);
+                SetParameter(parameter);
             }
             else
             {
@@ -534,7 +534,7 @@ namespace TrackIt.Core.Configuration
             if (parameter == null)
             {
                 parameter = new ListConfigurationParameter(parameterName, valueCollection, this);
-                AddParameter(parameter);
+                SetParameter(parameter);
             }
             else
             {

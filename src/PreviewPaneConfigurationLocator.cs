@@ -36,7 +36,8 @@ namespace TrackIt.Core.Configuration
 			}
 			set
 			{
-				// Changing TemplateName after construction leaves the key unchanged.
+				// The key follows the template, as the constructor builds it.
+				this._key = TypeKey + '/' + value;
 				this._templateName = value;
 			}
 		}

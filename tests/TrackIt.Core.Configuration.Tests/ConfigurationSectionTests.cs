@@ -45,7 +45,8 @@ namespace TrackIt.Core.Configuration.Tests
             Assert.Equal("a" + Environment.NewLine + "b" + Environment.NewLine, list.ToString());
             Assert.Equal("/root", list.Path);
             Assert.Null(root.GetParameter("missing"));
-            Assert.Throws<ArgumentException>(() => root.SetParameterValue("retries", "text"));
+            root.SetParameterValue("retries", "text");
+            Assert.Equal("text", root.GetStringParameterValue("retries"));
         }
 
         [Fact]

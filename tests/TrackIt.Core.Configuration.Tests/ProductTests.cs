@@ -48,6 +48,19 @@ namespace TrackIt.Core.Configuration.Tests
         public void MakesTheClientCacheWithItsVersionFile()
         {
             string root = Path.Combine(StoreFixture.BaseDirectory, "ClientCache");
+            if (Directory.Exists(root))
+            {
+                Directory.Delete(root, true);
+            }
+            File.WriteAllText(root, "a file where the folder goes");
+            StoreFixture.InNewDomain(ConfigurationFile, () =>
+            {
+                string path = Path.Combine(StoreFixture.BaseDirectory, "ClientCache");
+                Assert.Throws<ConfigurationException>(() => CacheConfigurationValues.ClientDataCacheRootPath);
+                File.Delete(path);
+                Assert.Equal(path, CacheConfigurationValues.ClientDataCacheRootPath);
+                Assert.True(File.Exists(Path.Combine(path, CacheConfigurationValues.CacheVersionFileName)));
+            });
             Directory.CreateDirectory(root);
             File.WriteAllText(Path.Combine(root, CacheConfigurationValues.CacheVersionFileName), "1.0.0.0");
             File.WriteAllText(Path.Combine(root, "stale.dat"), "stale");
