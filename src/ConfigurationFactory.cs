@@ -31,7 +31,7 @@ namespace TrackIt.Core.Configuration
                 Configuration instance = GetInstance();
                 if (instance == null)
                 {
-                    throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.ConfigurationBoostrapError);
+                    throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBoostrapError);
                 }
                 return instance.IsRunning;
             }
@@ -42,7 +42,7 @@ namespace TrackIt.Core.Configuration
             Configuration instance = GetInstance();
             if (instance == null)
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.ConfigurationBoostrapError);
+                throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBoostrapError);
             }
             return instance.GetInstanceInformation();
         }

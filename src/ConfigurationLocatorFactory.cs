@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
-using TrackIt.Framework.ErrorHandling;
 using TrackIt.Utility.Common;
 
 namespace TrackIt.Core.Configuration
@@ -47,7 +46,7 @@ namespace TrackIt.Core.Configuration
         {
             if (ValueUtility.IsEmptyOrNullString(componentNamespace))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorKey);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorKey);
             }
 
             ConfigurationLocator locator = null;
@@ -82,7 +81,7 @@ namespace TrackIt.Core.Configuration
         {
             if (ValueUtility.IsEmptyOrNullString(addInNamespace))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorKey);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorKey);
             }
 
             ConfigurationLocator locator = null;
@@ -113,7 +112,7 @@ namespace TrackIt.Core.Configuration
         {
             if (ValueUtility.IsEmptyOrNullString(configKey))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorKey);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorKey);
             }
 
             ConfigurationLocator locator = null;
@@ -144,7 +143,7 @@ namespace TrackIt.Core.Configuration
         {
             if (ValueUtility.IsEmptyOrNullString(userName))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorUsername);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorUsername);
             }
 
             ConfigurationLocator locator = null;
@@ -179,17 +178,17 @@ namespace TrackIt.Core.Configuration
         {
             if (ValueUtility.IsEmptyOrNullString(configKey))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorKey);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorKey);
             }
 
             if (ValueUtility.IsEmptyOrNullString(hostName))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorHostname);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorHostname);
             }
 
             if (ValueUtility.IsEmptyOrNullString(fileName))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorFilename);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorFilename);
             }
 
             ConfigurationLocator locator = null;
@@ -276,7 +275,7 @@ namespace TrackIt.Core.Configuration
         {
             if (ValueUtility.IsEmptyOrNullString(viewKey) || ValueUtility.IsEmptyOrNullString(viewDefinition))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorKey);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorKey);
             }
 
             ConfigurationLocator locator = null;
@@ -309,7 +308,7 @@ namespace TrackIt.Core.Configuration
         {
             if (ValueUtility.IsEmptyOrNullString(cultureName))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorKey);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorKey);
             }
 
             ConfigurationLocator locator = null;
@@ -342,7 +341,7 @@ namespace TrackIt.Core.Configuration
         {
             if (ValueUtility.IsEmptyOrNullString(userName))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorKey);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorKey);
             }
 
             ConfigurationLocator locator = null;
@@ -374,13 +373,13 @@ namespace TrackIt.Core.Configuration
         {
             if (ValueUtility.IsEmptyOrNullString(configKey))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorKey);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorKey);
             }
 
             if (ValueUtility.IsEmptyOrNullString(reportName))
             {
                 // An empty report name raises the username error code.
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorUsername);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorUsername);
             }
 
             ConfigurationLocator locator = null;
@@ -412,13 +411,13 @@ namespace TrackIt.Core.Configuration
         {
             if (ValueUtility.IsEmptyOrNullString(configKey))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorKey);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorKey);
             }
 
             if (ValueUtility.IsEmptyOrNullString(templateName))
             {
                 // An empty template name raises the filename error code.
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorFilename);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorFilename);
             }
 
             ConfigurationLocator locator = null;
@@ -450,7 +449,7 @@ namespace TrackIt.Core.Configuration
         {
             if (ValueUtility.IsEmptyOrNullString(configKey))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorKey);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorKey);
             }
 
             ConfigurationLocator locator = null;
@@ -481,7 +480,7 @@ namespace TrackIt.Core.Configuration
         {
             if (ValueUtility.IsEmptyOrNullString(serverFilePath))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationLocatorKey);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationLocatorKey);
             }
 
             ConfigurationLocator locator = null;

@@ -249,7 +249,7 @@ namespace TrackIt.Core.Configuration
             // An empty or null value counts as missing when the value is required.
             if ((parameter == null) || (ValueUtility.IsEmptyOrNullString(parameter.Value)))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationParameter, parameterName);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationParameter, parameterName);
             }
 
             return parameter.Value;
@@ -297,13 +297,13 @@ namespace TrackIt.Core.Configuration
             StringConfigurationParameter parameter = GetStringParameter(parameterName);
             if (parameter == null)
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingConfigurationParameter, parameterName);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingConfigurationParameter, parameterName);
             }
 
             ParameterAttribute attr = parameter.GetAttribute(attributeName);
             if ((attr == null) || (ValueUtility.IsEmptyOrNullString(attr.Value)))
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.MissingParameterAttribute, attributeName);
+                throw new ConfigurationException(ConfigurationErrorCode.MissingParameterAttribute, attributeName);
             }
 
             return attr.Value;
@@ -352,7 +352,7 @@ namespace TrackIt.Core.Configuration
             ConfigurationSection section = GetSubsection(sectionName);
             if (section == null)
             {
-                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.InvalidConfigurationSection, sectionName);
+                throw new ConfigurationException(ConfigurationErrorCode.InvalidConfigurationSection, sectionName);
             }
 
             return section;

@@ -267,7 +267,7 @@ namespace TrackIt.Core.Configuration
                 ConfigurationSection section = (rootSection == null) ? null : ConfigurationSection.GetSubSection(rootSection, sectionName);
                 if (section == null)
                 {
-                    throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.DeleteConfigurationError, sectionName);
+                    throw new ConfigurationException(ConfigurationErrorCode.DeleteConfigurationError, sectionName);
                 }
 
                 if (section == rootSection)
@@ -528,7 +528,7 @@ namespace TrackIt.Core.Configuration
                     }
                     return new ListConfigurationParameter(name, values, section);
                 default:
-                    throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.InvalidConfigurationParameterType, element.Name);
+                    throw new ConfigurationException(ConfigurationErrorCode.InvalidConfigurationParameterType, element.Name);
             }
         }
 
@@ -596,7 +596,7 @@ namespace TrackIt.Core.Configuration
                     elementName = "list";
                     break;
                 default:
-                    throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.InvalidConfigurationParameterType, parameter.GetType().Name);
+                    throw new ConfigurationException(ConfigurationErrorCode.InvalidConfigurationParameterType, parameter.GetType().Name);
             }
 
             writer.WriteStartElement(elementName);

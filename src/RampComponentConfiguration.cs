@@ -203,7 +203,7 @@ namespace TrackIt.Core.Configuration
 					// path below with a null inner exception.
 					if (configurationService == null)
 					{
-						throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.ConfigurationBoostrapError, "Could not obtain reference to Configuration Service. Check app.config content and verify that program is executing in the same directory where all required assemblies reside.");
+						throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBoostrapError, "Could not obtain reference to Configuration Service. Check app.config content and verify that program is executing in the same directory where all required assemblies reside.");
 					}
 
 					// This may itself load the local section when deriving a remote locator, so
@@ -271,7 +271,7 @@ namespace TrackIt.Core.Configuration
 			if (componentConfigurationSection == null || (!componentConfigurationSection.IsRoot))
 			{
 				// Only a root section can be saved; a null section reports an empty name.
-				throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.InvalidConfigurationSection, componentConfigurationSection != null ? componentConfigurationSection.Name : String.Empty);
+				throw new ConfigurationException(ConfigurationErrorCode.InvalidConfigurationSection, componentConfigurationSection != null ? componentConfigurationSection.Name : String.Empty);
 			}
 
 			// Remains "N/A" in the message when the failure comes before the locator is built.
@@ -283,7 +283,7 @@ namespace TrackIt.Core.Configuration
 				{
 					if (configurationService == null)
 					{
-						throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.ConfigurationBoostrapError, "Could not obtain reference to Configuration Service. Check app.config content and verify that program is executing in the same directory where all required assemblies reside.");
+						throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBoostrapError, "Could not obtain reference to Configuration Service. Check app.config content and verify that program is executing in the same directory where all required assemblies reside.");
 					}
 
 					ConfigurationLocator locator = GetComponentConfigurationLocator(configurationService, componentNamespace, deriveRemoteLocatorFromLocalConfiguration);
