@@ -58,44 +58,37 @@ namespace TrackIt.Core.Configuration
 
         public override ConfigurationSection GetRootSection(ConfigurationLocator locator)
         {
-            ConfigurationSection returnSection = SecureDelegator.GetRootSection(locator);
-            return returnSection;
+            return SecureDelegator.GetRootSection(locator);
         }
 
         public override ConfigurationSection VerifyRootSectionCRCValue(ConfigurationLocator locator, Int32 rootSectionCRCValue)
         {
-            ConfigurationSection returnSection = SecureDelegator.VerifyRootSectionCRCValue(locator, rootSectionCRCValue);
-            return returnSection;
+            return SecureDelegator.VerifyRootSectionCRCValue(locator, rootSectionCRCValue);
         }
 
         public override ConfigurationSection GetRootSection(ConfigurationLocator locator, ConfigurationContentType contentType)
         {
-            ConfigurationSection returnSection = SecureDelegator.GetRootSection(locator, contentType);
-            return returnSection;
+            return SecureDelegator.GetRootSection(locator, contentType);
         }
 
         public override ConfigurationSection VerifyRootSectionCRCValue(ConfigurationLocator locator, ConfigurationContentType contentType, Int32 rootSectionCRCValue)
         {
-            ConfigurationSection returnSection = SecureDelegator.VerifyRootSectionCRCValue(locator, contentType, rootSectionCRCValue);
-            return returnSection;
+            return SecureDelegator.VerifyRootSectionCRCValue(locator, contentType, rootSectionCRCValue);
         }
 
         public override ConfigurationSection GetSection(ConfigurationLocator locator, String sectionName)
         {
-            ConfigurationSection returnSection = SecureDelegator.GetSection(locator, sectionName);
-            return returnSection;
+            return SecureDelegator.GetSection(locator, sectionName);
         }
 
         public override ConfigurationSection GetSection(ConfigurationLocator locator, String sectionName, ConfigurationContentType contentType)
         {
-            ConfigurationSection returnSection = SecureDelegator.GetSection(locator, sectionName, contentType);
-            return returnSection;
+            return SecureDelegator.GetSection(locator, sectionName, contentType);
         }
 
         public override Int32 SetSection(ConfigurationLocator locator, ConfigurationSection section)
         {
-            Int32 sectionCRCValue = SecureDelegator.SetSection(locator, section);
-            return sectionCRCValue;
+            return SecureDelegator.SetSection(locator, section);
         }
 
         public override void SetSections(ConfigurationLocator locator, IList sections)
@@ -135,38 +128,32 @@ namespace TrackIt.Core.Configuration
 
         public override ProductVersion GetProductVersion()
         {
-            ProductVersion productVersion = SecureDelegator.GetProductVersion();
-            return productVersion;
+            return SecureDelegator.GetProductVersion();
         }
 
         public override Version GetServiceVersion()
         {
-            Version serviceVersion = SecureDelegator.GetServiceVersion();
-            return serviceVersion;
+            return SecureDelegator.GetServiceVersion();
         }
 
         public override DeploymentValues GetProductDeploymentValues()
         {
-            DeploymentValues deploymentValues = SecureDelegator.GetProductDeploymentValues();
-            return deploymentValues;
+            return SecureDelegator.GetProductDeploymentValues();
         }
 
         public override Byte[] GetFileContent(ConfigurationLocator configurationLocator)
         {
-            Byte[] bytes = SecureDelegator.GetFileContent(configurationLocator);
-            return bytes;
+            return SecureDelegator.GetFileContent(configurationLocator);
         }
 
         public override TimeZoneInfo GetTrackItServerTimeZoneInfo()
         {
-            TimeZoneInfo timeZoneInfo = SecureDelegator.GetTrackItServerTimeZoneInfo();
-            return timeZoneInfo;
+            return SecureDelegator.GetTrackItServerTimeZoneInfo();
         }
 
         public override string GetTrackItServerTimeZoneName()
         {
-            string serverTimeZoneName = SecureDelegator.GetTrackItServerTimeZoneName();
-            return serverTimeZoneName;
+            return SecureDelegator.GetTrackItServerTimeZoneName();
         }
 
         public override void OnInit(Object initData)

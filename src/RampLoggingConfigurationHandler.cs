@@ -354,8 +354,7 @@ namespace TrackIt.Core.Configuration
         /// </summary>
         public override ConfigurationDataHandler GetDefaultValues()
         {
-            RampLoggingConfigurationHandler configuration = new RampLoggingConfigurationHandler();
-            return configuration;
+            return new RampLoggingConfigurationHandler();
         }
     }
 }
