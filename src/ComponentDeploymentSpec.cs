@@ -343,10 +343,10 @@ namespace TrackIt.Core.Configuration
         #region Public Methods
 
         /// <summary>
-        /// Get a new configuration data handler with its component root _section populated
+        /// Get a new configuration data handler with its component root section populated
         /// with the default host configuration values.
         /// </summary>
-        /// <returns>Configuration data handler with the _section populated with default configuration values.</returns>
+        /// <returns>Configuration data handler with the section populated with default configuration values.</returns>
         public override ConfigurationDataHandler GetDefaultValues()
         {
             // Built from the namespace alone, so the new handler first loads saved values in its

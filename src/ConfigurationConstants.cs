@@ -56,13 +56,13 @@ namespace TrackIt.Core.Configuration
         public const string AppConfigHostConfigParam = "ConfigurationRemotingHost";
         
         /// <summary>
-        /// Key name in the configuration parameter in app.config that stores the remoting registration _name for 
+        /// Key name in the configuration parameter in app.config that stores the remoting registration name for 
         /// the component instance.
         /// </summary>
         public const string AppConfigRegistrationNameConfigParam = "ConfigurationRemotingName";
         
         /// <summary>
-        /// Key name in the configuration parameter in app.config that stores the remoting channel _type for the 
+        /// Key name in the configuration parameter in app.config that stores the remoting channel type for the 
         /// component instance.
         /// </summary>
         public const string AppConfigChannelTypeConfigParam = "ConfigurationRemotingChannel";
@@ -92,7 +92,7 @@ namespace TrackIt.Core.Configuration
         public const string AppConfigEnableLoggingToEventLogConfigParam = "EnableLoggingToEventLog";
         
         /// <summary>
-        /// Key name in the configuration parameter in app.config that stores the file _name for error information.
+        /// Key name in the configuration parameter in app.config that stores the file name for error information.
         /// </summary>
         public const string AppConfigLogFileNameConfigParam = "ConfigurationLogFileName";
 
@@ -107,7 +107,7 @@ namespace TrackIt.Core.Configuration
         public const string DeploymentSpecParameterName = "deploymentSpec";
         
         /// <summary>
-        /// Key name of the configuration parameter that stores the component instance _type.
+        /// Key name of the configuration parameter that stores the component instance type.
         /// </summary>
         public const string InstanceTypeConfigParam = "instanceType";
         
@@ -133,12 +133,12 @@ namespace TrackIt.Core.Configuration
         public const string InstanceCreationStrategyConfigParam = "instanceCreationStrategy";
         
         /// <summary>
-        /// Instance creation strategy class _name suffix.
+        /// Instance creation strategy class name suffix.
         /// </summary>
         public const string InstanceCreationClassNameSuffix = "InstanceCreationStrategy";
         
         /// <summary>
-        /// Instance creation strategy class attribute _name.
+        /// Instance creation strategy class attribute name.
         /// </summary>
         public const string InstanceCreationClassAttributeName = "Class";
         
@@ -159,7 +159,7 @@ namespace TrackIt.Core.Configuration
         public const string RegistrationNameConfigParam = "remotingName";
         
         /// <summary>
-        /// Key name of the configuration parameter that stores the remote channel _type (TCP or HTTP) that the component instance uses.
+        /// Key name of the configuration parameter that stores the remote channel type (TCP or HTTP) that the component instance uses.
         /// </summary>
         public const string ChannelTypeConfigParam = "remotingChannel";
 

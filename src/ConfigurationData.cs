@@ -3,7 +3,7 @@ using System.Diagnostics;
 namespace TrackIt.Core.Configuration
 {
     /// <summary>
-    /// Configuration data that contains _content as a byte stream (for both application and database types).
+    /// Configuration data that contains content as a byte stream (for both application and database types).
     /// </summary>
     [System.Serializable]
     [DebuggerNonUserCode]
@@ -12,8 +12,8 @@ namespace TrackIt.Core.Configuration
         #region Private Fields
 
         /// <summary>
-        /// Configuration _section associated with this configuration data
-        /// Configuration _section for which this data _content is acquired.
+        /// Configuration section associated with this configuration data
+        /// Configuration section for which this data content is acquired.
         /// </summary>
         private ConfigurationSection _section;
 
@@ -27,7 +27,7 @@ namespace TrackIt.Core.Configuration
         #region Public Properties
 
         /// <summary>
-        /// Configuration _section associated with this configuration data
+        /// Configuration section associated with this configuration data
         /// </summary>
         public ConfigurationSection Section
         {
@@ -60,7 +60,7 @@ namespace TrackIt.Core.Configuration
         /// <summary>
         /// Constructor.
         /// </summary>
-        /// <param name="parentSection">Parent configuration _section to which this configuration data belongs.</param>
+        /// <param name="parentSection">Parent configuration section to which this configuration data belongs.</param>
         public ConfigurationData(ConfigurationSection parentSection)
         {
             // The parent section is stored so setting Content can reset its CRC value.
@@ -72,7 +72,7 @@ namespace TrackIt.Core.Configuration
         #region Public Properties
 
         /// <summary>
-        /// The associated _content.
+        /// The associated content.
         /// </summary>
         public byte[] Content
         {
@@ -101,7 +101,7 @@ namespace TrackIt.Core.Configuration
         }
 
         /// <summary>
-        /// Get the _content length
+        /// Get the content length
         /// </summary>
         public long Length
         {

@@ -29,7 +29,7 @@ namespace TrackIt.Core.Configuration
         private string _componentNamespace;
 
         /// <summary>
-        /// The root _section of the configuration data.
+        /// The root section of the configuration data.
         /// </summary>
         private ConfigurationSection _componentRootSection;
 
@@ -81,10 +81,10 @@ namespace TrackIt.Core.Configuration
         #region Public Abstract Methods
 
         /// <summary>
-        /// Get a new configuration data handler with its component root _section populated
+        /// Get a new configuration data handler with its component root section populated
         /// with the default host configuration values.
         /// </summary>
-        /// <returns>Configuration data handler with the _section populated with default configuration values.</returns>
+        /// <returns>Configuration data handler with the section populated with default configuration values.</returns>
         public abstract ConfigurationDataHandler GetDefaultValues();
 
         #endregion Public Abstract Methods
@@ -107,7 +107,7 @@ namespace TrackIt.Core.Configuration
         }
 
         /// <summary>
-        /// Root _section of the configuration data handled by this handler.
+        /// Root section of the configuration data handled by this handler.
         /// </summary>
         protected ConfigurationSection ComponentRootSection
         {
@@ -315,12 +315,12 @@ namespace TrackIt.Core.Configuration
         #region Public Static Methods
 
         /// <summary>
-        /// Return the child _section of the specified root _section that matches the specified name.
+        /// Return the child section of the specified root section that matches the specified name.
         /// If none is found, a new child section is created and appended.
         /// </summary>
-        /// <param name="parentSection">The root of the child _section.</param>
-        /// <param name="name">The _name of the childs _section.</param>
-        /// <returns>Child _section of the specified root _section matching the specified _name.</returns>
+        /// <param name="parentSection">The root of the child section.</param>
+        /// <param name="name">The name of the childs section.</param>
+        /// <returns>Child section of the specified root section matching the specified name.</returns>
         protected static ConfigurationSection GetOrCreateSubsection(ConfigurationSection parentSection, string name)
         {
             // Fails early on a null parent instead of throwing inside GetSubsection.
@@ -331,7 +331,7 @@ namespace TrackIt.Core.Configuration
                 // The new child is attached to the parent, so later lookups by the same name
                 // return it rather than creating a duplicate.
                 childSection = new ConfigurationSection(name, ConfigurationConstants.PathSeparator, parentSection);
-                // Add newly created configData section to the parent _section
+                // Add newly created configData section to the parent section
                 parentSection.SetSubsection(childSection);
             }
             return childSection;
@@ -357,7 +357,7 @@ namespace TrackIt.Core.Configuration
         /// Fetches the value of the configuration parameter in the passed section.  
         /// According to 3.11 TrackIt! Error logging component specification.
         /// </summary>
-        /// <param name="section">The child _section of the _root section</param>
+        /// <param name="section">The child section of the root section</param>
         /// <param name="configurationParameterName">Configuration parameter name</param>
         /// <returns>Returns whether the parameter is enabled or disabled. If the flag does not exist and or is 
         /// not "true" the value returned will always be false.</returns>

@@ -3,7 +3,7 @@ using TrackIt.Framework.ErrorHandling;
 namespace TrackIt.Core.Configuration
 {
     /// <summary>
-    /// Error codes for for _configuration module.
+    /// Error codes for for configuration module.
     /// </summary>
     [System.Serializable]
     public sealed class ConfigurationErrorCode : ErrorCode

@@ -13,17 +13,17 @@ namespace TrackIt.Core.Configuration
         #region Private Fields
 
         /// <summary>
-        /// The _database ID of this configuration _section.
+        /// The database ID of this configuration section.
         /// </summary>
         private int _id;
 
         /// <summary>
-        /// The _name of this configuration _section.
+        /// The name of this configuration section.
         /// </summary>
         private string _name;
 
         /// <summary>
-        /// XML representation of this configuration _section.
+        /// XML representation of this configuration section.
         /// </summary>
         private string _xmlData;
 
@@ -43,7 +43,7 @@ namespace TrackIt.Core.Configuration
         #region Public Properties
 
         /// <summary>
-        /// Database ID of this configuration _section.
+        /// Database ID of this configuration section.
         /// </summary>
         public virtual int Id
         {
@@ -60,7 +60,7 @@ namespace TrackIt.Core.Configuration
         }
 
         /// <summary>
-        /// _name of the configuration _section.
+        /// Name of the configuration section.
         /// </summary>
         public virtual string Name
         {
@@ -77,7 +77,7 @@ namespace TrackIt.Core.Configuration
         }
 
         /// <summary>
-        /// XML representation of the _section.
+        /// XML representation of the section.
         /// </summary>
         public virtual string XmlData
         {
